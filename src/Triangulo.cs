@@ -654,6 +654,7 @@ public class Triangulo : MonoBehaviour
                 // welcome screen.
                 Persistent.WelcomeScreen = false;
                 welcomeScreen = false;
+                nextSecond = Time.time + 1.0f;
             }
         }
         else if (!guiShow)
