@@ -30,7 +30,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Triangulo");
+        static string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Triangulo");
         internal static string levelToLoad;
 
         /// <summary>A folder outside the repo, made when it is asked for; tests point it elsewhere.</summary>
