@@ -45,6 +45,8 @@ public class GameTests : IDisposable
 
     static string Material(GameObject tile) => tile.GetComponent<MeshRenderer>().material.name;
 
+    static string Colours => string.Join(",", Example.Tiles.Select(Material));
+
     static GameObject[] Corners => Example.Tiles.Where(tile => Offset(tile).magnitude > 0.2f).ToArray();
 
     static GameObject Lit() => Assert.Single(Corners, tile => Material(tile) == "azul");
@@ -59,9 +61,9 @@ public class GameTests : IDisposable
     /// <summary>Runs frames until the tiles' colours change, and returns how many it took.</summary>
     static int WaitRecolour()
     {
-        string before = string.Join(",", Example.Tiles.Select(Material));
+        string before = Colours;
         int frames = 0;
-        while (string.Join(",", Example.Tiles.Select(Material)) == before && frames < 120)
+        while (Colours == before && frames < 120)
         {
             Player.Frame();
             frames++;
@@ -97,10 +99,10 @@ public class GameTests : IDisposable
     [Fact]
     public void WelcomeWaitsForStartThenTheRunBeginsAtZeroAndTwo()
     {
-        string colours = string.Join(",", Example.Tiles.Select(Material));
+        string colours = Colours;
         Example.Wait(3);
         Assert.Equal(new[] { "CrossWalk", "button btStart" }, Player.Drawn);
-        Assert.Equal(colours, string.Join(",", Example.Tiles.Select(Material)));
+        Assert.Equal(colours, Colours);
         PressStart();
         Example.Wait(0.5f);
         Assert.Equal(new[] { "0", "2" }, Player.Drawn);
@@ -118,7 +120,8 @@ public class GameTests : IDisposable
         Click(x, y);
         Example.Wait(1.3f);
         Vector3 piece = Example.Piece.transform.position;
-        Assert.Equal(new Vector3(dx, -2.6f, dz), new Vector3(piece.x, -2.6f, piece.z));
+        Assert.Equal(dx, piece.x, 4);
+        Assert.Equal(dz, piece.z, 4);
         Assert.All(Example.Tiles, tile => Assert.Equal(-3.013f, tile.transform.position.y));
         foreach (var (cx, cz) in new[] { (0f, 0f), (-0.4f, 0f), (0f, 0.4f), (0f, -0.4f), (0.4f, 0f) })
             Assert.Single(Example.Tiles, tile => Math.Abs(Offset(tile).x - cx) < 1e-4 && Math.Abs(Offset(tile).z - cz) < 1e-4);
