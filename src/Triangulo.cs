@@ -15,8 +15,8 @@ public class Triangulo : MonoBehaviour
     public Transform cube3;
     public Transform cube4;
 
-    Vector3 temp;
-    Vector3 vecTemp;
+    Vector3 startPosition;
+    Vector3 targetPosition;
 
     float startTime;
     float startTimeCC;
@@ -175,10 +175,10 @@ public class Triangulo : MonoBehaviour
                 if (Input.mousePosition.y < Screen.height / 2.69f)
                 {
                     processing = true;
-                    temp = transform.position;
+                    startPosition = transform.position;
                     // The target keeps the piece's own height and takes only the tile's x and z,
                     // so the piece slides flat.
-                    vecTemp = new Vector3(esquerdaInferior.transform.position.x, transform.position.y, esquerdaInferior.transform.position.z);
+                    targetPosition = new Vector3(esquerdaInferior.transform.position.x, transform.position.y, esquerdaInferior.transform.position.z);
                     done = false;
                     dir = 1;
                     cubeDone = false;
@@ -186,8 +186,8 @@ public class Triangulo : MonoBehaviour
                 if (Input.mousePosition.y > Screen.height / 2.69f)
                 {
                     processing = true;
-                    temp = transform.position;
-                    vecTemp = new Vector3(esquerdaSuperior.transform.position.x, transform.position.y, esquerdaSuperior.transform.position.z);
+                    startPosition = transform.position;
+                    targetPosition = new Vector3(esquerdaSuperior.transform.position.x, transform.position.y, esquerdaSuperior.transform.position.z);
                     done = false;
                     dir = 2;
                     cubeDone = false;
@@ -198,8 +198,8 @@ public class Triangulo : MonoBehaviour
                 if (Input.mousePosition.y < Screen.height / 2.69f)
                 {
                     processing = true;
-                    temp = transform.position;
-                    vecTemp = new Vector3(direitaInferior.transform.position.x, transform.position.y, direitaInferior.transform.position.z);
+                    startPosition = transform.position;
+                    targetPosition = new Vector3(direitaInferior.transform.position.x, transform.position.y, direitaInferior.transform.position.z);
                     done = false;
                     dir = 3;
                     cubeDone = false;
@@ -207,8 +207,8 @@ public class Triangulo : MonoBehaviour
                 if (Input.mousePosition.y > Screen.height / 2.69f)
                 {
                     processing = true;
-                    temp = transform.position;
-                    vecTemp = new Vector3(direitaSuperior.transform.position.x, transform.position.y, direitaSuperior.transform.position.z);
+                    startPosition = transform.position;
+                    targetPosition = new Vector3(direitaSuperior.transform.position.x, transform.position.y, direitaSuperior.transform.position.z);
                     done = false;
                     dir = 4;
                     cubeDone = false;
@@ -551,8 +551,8 @@ public class Triangulo : MonoBehaviour
         }
     }
     /// <summary>
-    /// Slides the piece from temp to vecTemp. The fraction is elapsed × 10 / speed, so with speed 2
-    /// the slide takes 0.2 s.
+    /// Slides the piece from startPosition to targetPosition. The fraction is elapsed × 10 / speed,
+    /// so with speed 2 the slide takes 0.2 s.
     /// </summary>
     void ChangePos()
     {
@@ -566,10 +566,10 @@ public class Triangulo : MonoBehaviour
         }
         float realTime = (Time.time - startTime) * 10.0f;
         float orderSpeed = realTime / speed;
-        transform.position = Vector3.Lerp(temp, vecTemp, orderSpeed);
+        transform.position = Vector3.Lerp(startPosition, targetPosition, orderSpeed);
         // The exact equality holds only because Lerp clamps the fraction to 1 and then returns
-        // vecTemp itself.
-        if (transform.position == vecTemp)
+        // targetPosition itself.
+        if (transform.position == targetPosition)
         {
             done = true;
             firstTime = true;
