@@ -297,7 +297,7 @@ public class Triangulo : MonoBehaviour
                 }
                 // The rise uses the same staggered fractions in a different order. The phase ends
                 // when the swapped corner's fraction, /4, reaches 1 at 0.8 s with speed 2.
-                float realTime = ((Time.time - startTimeCC)) * 10.0f;
+                float realTime = (Time.time - startTimeCC) * 10.0f;
                 float orderSpeedtt = realTime / speed / 4;
                 float orderSpeedt = realTime / speed / 3;
                 float orderSpeed = realTime / speed / 2;
@@ -376,7 +376,7 @@ public class Triangulo : MonoBehaviour
                     startTimeCC = Time.time;
                     firstTimeCC = false;
                 }
-                float realTime = ((Time.time - startTimeCC)) * 10.0f;
+                float realTime = (Time.time - startTimeCC) * 10.0f;
                 float orderSpeedt = realTime / speed / 4;
                 float orderSpeedtt = realTime / speed / 3;
                 float orderSpeed = realTime / speed / 2;
@@ -451,7 +451,7 @@ public class Triangulo : MonoBehaviour
                     startTimeCC = Time.time;
                     firstTimeCC = false;
                 }
-                float realTime = ((Time.time - startTimeCC)) * 10.0f;
+                float realTime = (Time.time - startTimeCC) * 10.0f;
                 float orderSpeedt = realTime / speed / 4;
                 float orderSpeedtt = realTime / speed / 3;
                 float orderSpeed = realTime / speed / 2;
@@ -526,7 +526,7 @@ public class Triangulo : MonoBehaviour
                     startTimeCC = Time.time;
                     firstTimeCC = false;
                 }
-                float realTime = ((Time.time - startTimeCC)) * 10.0f;
+                float realTime = (Time.time - startTimeCC) * 10.0f;
                 float orderSpeedt = realTime / speed / 4;
                 float orderSpeedtt = realTime / speed / 3;
                 float orderSpeed = realTime / speed / 2;
