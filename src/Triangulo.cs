@@ -298,12 +298,12 @@ public class Triangulo : MonoBehaviour
                 // The rise uses the same staggered fractions in a different order. The phase ends
                 // when the swapped corner's fraction, /4, reaches 1 at 0.8 s with speed 2.
                 float realTime = (Time.time - startTimeCC) * 10.0f;
-                float orderSpeedtt = realTime / speed / 4;
-                float orderSpeedt = realTime / speed / 3;
+                float orderSpeedt = realTime / speed / 4;
+                float orderSpeedtt = realTime / speed / 3;
                 float orderSpeed = realTime / speed / 2;
                 float orderSpeedt4 = realTime / speed;
-                esquerdaInferior.transform.position = Vector3.Lerp(esquerdaInferior.transform.position, new Vector3(esquerdaInferior.transform.position.x, -3.013f, esquerdaInferior.transform.position.z), orderSpeedtt);
-                esquerdaSuperior.transform.position = Vector3.Lerp(esquerdaSuperior.transform.position, new Vector3(esquerdaSuperior.transform.position.x, -3.013f, esquerdaSuperior.transform.position.z), orderSpeedt);
+                esquerdaInferior.transform.position = Vector3.Lerp(esquerdaInferior.transform.position, new Vector3(esquerdaInferior.transform.position.x, -3.013f, esquerdaInferior.transform.position.z), orderSpeedt);
+                esquerdaSuperior.transform.position = Vector3.Lerp(esquerdaSuperior.transform.position, new Vector3(esquerdaSuperior.transform.position.x, -3.013f, esquerdaSuperior.transform.position.z), orderSpeedtt);
                 direitaInferior.transform.position = Vector3.Lerp(direitaInferior.transform.position, new Vector3(direitaInferior.transform.position.x, -3.013f, direitaInferior.transform.position.z), orderSpeed);
                 direitaSuperior.transform.position = Vector3.Lerp(direitaSuperior.transform.position, new Vector3(direitaSuperior.transform.position.x, -3.013f, direitaSuperior.transform.position.z), orderSpeedt4);
 
