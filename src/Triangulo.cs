@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using UnityEngine;
 
@@ -673,13 +672,12 @@ public class Triangulo : MonoBehaviour
             }
             if (GUI.Button(new Rect(Screen.width / 2 - 75, Screen.height / 1.2f, 150, 50), btSubmit,style))
             {
-                // The callback opens the leaderboard whether or not the report succeeded.
-                Action<bool> ga = (bool success) =>
+                // Reports the stored best score, not the score of this run. The callback opens the
+                // leaderboard whether or not the report succeeded.
+                Social.ReportScore(bestScore, "YOUR_LEADERBOARD_ID", (bool success) =>
                 {
                     Social.ShowLeaderboardUI();
-                };
-                // Reports the stored best score, not the score of this run.
-                Social.ReportScore(bestScore, "YOUR_LEADERBOARD_ID", ga);
+                });
             }
             // DrawTexture is called only during Repaint. The other GUI events would otherwise draw
             // it again with no effect.
