@@ -281,10 +281,10 @@ public class Triangulo : MonoBehaviour
                 // centre. All the corners move by the same 0.4 along x, which keeps the ring
                 // around the piece's new position. Every tile is set to exactly -8 so the rise
                 // starts level.
-                esquerdaInferior.transform.position = new Vector3(centro.transform.position.x + -0.28f + -0.12f, -8, centro.transform.position.z);
-                esquerdaSuperior.transform.position = new Vector3(esquerdaSuperior.transform.position.x + -0.28f + -0.12f, -8, esquerdaSuperior.transform.position.z);
-                direitaInferior.transform.position = new Vector3(direitaInferior.transform.position.x + -0.28f + -0.12f, -8, direitaInferior.transform.position.z);
-                direitaSuperior.transform.position = new Vector3(direitaSuperior.transform.position.x + -0.28f + -0.12f, -8, direitaSuperior.transform.position.z);
+                esquerdaInferior.transform.position = new Vector3(centro.transform.position.x - 0.28f - 0.12f, -8, centro.transform.position.z);
+                esquerdaSuperior.transform.position = new Vector3(esquerdaSuperior.transform.position.x - 0.28f - 0.12f, -8, esquerdaSuperior.transform.position.z);
+                direitaInferior.transform.position = new Vector3(direitaInferior.transform.position.x - 0.28f - 0.12f, -8, direitaInferior.transform.position.z);
+                direitaSuperior.transform.position = new Vector3(direitaSuperior.transform.position.x - 0.28f - 0.12f, -8, direitaSuperior.transform.position.z);
                 phaseCenter = 2;
             }
             if (phaseCenter == 2)
@@ -437,10 +437,10 @@ public class Triangulo : MonoBehaviour
             if (direitaInferior.transform.position.y < -7.7 && phaseCenter == 1)
             {
                 // For this corner the shift is -0.4 along z.
-                direitaInferior.transform.position = new Vector3(centro.transform.position.x, -8, centro.transform.position.z + -0.28f + -0.12f);
-                esquerdaInferior.transform.position = new Vector3(esquerdaInferior.transform.position.x, -8, esquerdaInferior.transform.position.z + -0.28f + -0.12f);
-                esquerdaSuperior.transform.position = new Vector3(esquerdaSuperior.transform.position.x, -8, esquerdaSuperior.transform.position.z + -0.28f + -0.12f);
-                direitaSuperior.transform.position = new Vector3(direitaSuperior.transform.position.x, -8, direitaSuperior.transform.position.z + -0.28f + -0.12f);
+                direitaInferior.transform.position = new Vector3(centro.transform.position.x, -8, centro.transform.position.z - 0.28f - 0.12f);
+                esquerdaInferior.transform.position = new Vector3(esquerdaInferior.transform.position.x, -8, esquerdaInferior.transform.position.z - 0.28f - 0.12f);
+                esquerdaSuperior.transform.position = new Vector3(esquerdaSuperior.transform.position.x, -8, esquerdaSuperior.transform.position.z - 0.28f - 0.12f);
+                direitaSuperior.transform.position = new Vector3(direitaSuperior.transform.position.x, -8, direitaSuperior.transform.position.z - 0.28f - 0.12f);
                 phaseCenter = 2;
             }
             if (phaseCenter == 2)
