@@ -13,18 +13,7 @@ namespace UnityEngine
         public EventType type;
     }
 
-    public class RectOffset
-    {
-        public int left, right, top, bottom;
-
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            this.left = left;
-            this.right = right;
-            this.top = top;
-            this.bottom = bottom;
-        }
-    }
+    public record RectOffset(int left, int right, int top, int bottom);
 
     public class GUIStyle
     {
